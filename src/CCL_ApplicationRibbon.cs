@@ -38,23 +38,20 @@ namespace Copy_Color_Legend
             }
 
             // However if the tab already exists I get an ArgumentException, catch it
-            catch (Autodesk.Revit.Exceptions.ArgumentException ex)
+            catch (Autodesk.Revit.Exceptions.ArgumentException)
             {
                 // Set status to false if panel is already existent
                 bool panelExists = false;
 
-                // Write the exception in var
-                var message = ex.Message;
-
                 // Iterate thru existing panels
-                foreach (RibbonPanel i in application.GetRibbonPanels("Telsatra Labs"))
+                foreach (RibbonPanel panel in application.GetRibbonPanels("Telsatra Labs"))
                 {
                     // If RibbonPanel Name equals the specified name, the tools panel already exists so add button to it.
-                    if (i.Name.Equals("Telsatra Labs Tools"))
+                    if (panel.Name.Equals("Telsatra Labs Tools"))
                     {
                         const string tooltip_message2 = "60";
                         pushButtonData.ToolTip = tooltip_message2;
-                        i.AddItem(pushButtonData);
+                        panel.AddItem(pushButtonData);
                         panelExists = true;
                         break;
                     }
