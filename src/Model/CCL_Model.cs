@@ -69,10 +69,10 @@ namespace Copy_Color_Legend.Model
 
 		public void fill_groups_in_view()
 		{
-			IList<Element> eleCategoryTypes2 = Utilities.get_elements_of_category_in_view(BuiltInCategory.OST_IOSDetailGroups, active_view, doc);
+			IList<Element> detail_groups = Utilities.get_elements_of_category_in_view(BuiltInCategory.OST_IOSDetailGroups, active_view, doc);
 
             groups.Clear();
-			foreach (Element e in eleCategoryTypes2)
+			foreach (Element e in detail_groups)
 			{
 				if (e is Group)
 				{
@@ -90,10 +90,10 @@ namespace Copy_Color_Legend.Model
 		}
 		public void fill_legend_views()
 		{
-			List<Autodesk.Revit.DB.View> eleCategoryTypes2 = Utilities.get_elements_of_class(typeof(Autodesk.Revit.DB.View), doc).Cast<Autodesk.Revit.DB.View>().Where(x => x.ViewType == ViewType.Legend).ToList();
+			List<Autodesk.Revit.DB.View> legend_views_in_doc = Utilities.get_elements_of_class(typeof(Autodesk.Revit.DB.View), doc).Cast<Autodesk.Revit.DB.View>().Where(x => x.ViewType == ViewType.Legend).ToList();
 
-            legendviews.Clear(); ;
-			foreach (Element e in eleCategoryTypes2)
+            legendviews.Clear();
+			foreach (Element e in legend_views_in_doc)
 			{
 				ComboItem cb = new ComboItem();
 				cb.Text = e.Name;

@@ -26,10 +26,10 @@ namespace Copy_Color_Legend.ViewModel
             get
             {
                 var assembly = Assembly.GetExecutingAssembly();
-                var titleAttribute = FileVersionInfo.GetVersionInfo(assembly.Location).ProductName;
+                var productName = FileVersionInfo.GetVersionInfo(assembly.Location).ProductName;
                 var version = assembly.GetName().Version;
 
-                return titleAttribute + String.Format(" v{0}.{1}.{2}",
+                return productName + String.Format(" v{0}.{1}.{2}",
                     version.Major, version.Minor, version.Build) + " * PREVIEW DEVELOPMENT VERSION *";
             }
         }
